@@ -59,7 +59,7 @@ public class Scene {
 		Renderer look = creature.AddComponent<Renderer>();
 		Animation animation = creature.AddComponent<Animation>();
 		foreach(string clip in new[] { "idle", "graze", "walk", "run", "walkBack", "hit", "bite" }) {
-			animation.AddClip(clip, 1.0f);
+			animation.AddClip(clip, 1.5f);
 		}
 		ParticleSystem stars = creature.AddComponent<ParticleSystem>();
 		creature.AddComponent<SmoothLookAt>().enabled = false;
