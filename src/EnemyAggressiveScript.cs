@@ -164,6 +164,7 @@ public class EnemyAggressiveScript : MonoBehaviour {
 		curHealth = maxHealth;
 
 		dead = false;
+		lockedOn = false;
 		firstApproach = true;
 		canDoAction = true;
 
@@ -305,8 +306,8 @@ public class EnemyAggressiveScript : MonoBehaviour {
 	public void ReturnToBase(Transform lookTarget) {
 		
 		if(!dead) {
-			// While lockedOn, UpdateReactions does nothing, so only the ReturnToIdle invoke below
-			// ends this state.
+			// While lockedOn, UpdateReactions does nothing, so only the ReturnToIdle invoke below (or
+			// a later OnEnable) ends this state.
 			lockedOn = true;			// Don't react to the player while this is active
 			
 			playerDistance = Distance.far;		// Place the player far so that this enemy only turns towards the base

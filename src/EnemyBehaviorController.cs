@@ -175,8 +175,8 @@ public class EnemyBehaviorController : MonoBehaviour {
 		// Turn off old scripts based on the behavior state
 		if(myBehavior == BehaveType.Aggressive || myBehavior == BehaveType.Neutral) {
 			
-
-			{
+			// Re-enabling a dead creature's script would revive it through OnEnable
+			if(!myAgressiveBehavior.dead) {
 				// Shut off idle behavior to prepare for aggressive behavior
 				myIdleBehavior.enabled = false;
 				myIdleBehavior.CancelAllInvokes();
@@ -186,8 +186,8 @@ public class EnemyBehaviorController : MonoBehaviour {
 		}
 		else if (myBehavior == BehaveType.Evasive) {
 			
-
-			{
+			// The aggressive script's dead flag stands for the whole creature
+			if(!myAgressiveBehavior.dead) {
 				
 				myIdleBehavior.enabled = false;
 				myIdleBehavior.CancelAllInvokes();

@@ -72,6 +72,7 @@ public class EnemyIdleBehavior : MonoBehaviour {
 			Invoke("TiltFish", Random.Range(minTiltTime, maxTiltTime));
 			Invoke ("TurnAround", Random.Range(minTurnTime, maxTurnTime));
 			ChangeSpeed();
+			InvokeRepeating("ResetMoveSpeed", 0.5f, 0.5f);
 		}
 
 

@@ -112,6 +112,7 @@ public class CreatureTests {
 		dead.SendMessage("DamagedByPoison");
 		Scene.Set(dead.GetComponent<EnemyBehaviorController>(), "chanceToReact", 1.0f);
 		dead.GetComponent<EnemyBehaviorController>().PerimeterBreach(scene.player.GetComponent<Collider>());
+		dead.GetComponent<EnemyBehaviorController>().React();
 		Assert.True(fight.dead);
 		Assert.False(fight.enabled);
 	}
@@ -280,6 +281,17 @@ public class CreatureTests {
 		Assert.True(creature.transform.forward.x < -0.9f);
 		Scene.Run(0.2f);
 		Assert.False(controller.CheckIsActive());
+
+		// Killed while turned to the base, then taken from the pool: it fights again
+		controller.React();
+		controller.ReturnToBase(home);
+		fight.Bitten(100);
+		Scene.Run(14);
+		creature.SetActive(true);
+		PlacePlayer(creature, 4);
+		int health = scene.player.health;
+		Scene.Run(1);
+		Assert.True(scene.player.health < health);
 	}
 
 	[Fact]
