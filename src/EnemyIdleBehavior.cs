@@ -27,7 +27,7 @@ public class EnemyIdleBehavior : MonoBehaviour {
 	private enum Tilt {up, down, even}
 
 	private float moveSpeed = 0.04f;
-	private Tilt titleState = Tilt.even;
+	private Tilt tiltState = Tilt.even;
 
 	private Speed swimSpeed = Speed.normal;
 
