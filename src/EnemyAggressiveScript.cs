@@ -332,10 +332,9 @@ public class EnemyAggressiveScript : MonoBehaviour {
 			float playerDist = Vector3.Distance(playerTransform.position, myTransform.position);
 			// Bands measured from attackDistance (default 3): over 33 returns to idle at once,
 			// over 13 is far, over 5 is medium, over 3 is close, and 3 or less is too close.
-			float myAtkDist = attackDistance;
 
 			
-			if(playerDist > myAtkDist + 30.0f) {
+			if(playerDist > attackDistance + 30.0f) {
 				// if the player isn't anywhere nearby, then immediately start fading out
 
 				CancelInvoke("ReturnToIdle");		// Cancel any pending fade out
@@ -857,6 +856,6 @@ public class EnemyAggressiveScript : MonoBehaviour {
 	
 	public float GetCurHealthPercentage() {
 		// Returns NaN or infinity if maxHealth is 0. It can also be negative after overkill.
-		return (float)curHealth / (float)maxHealth;
+		return (float)curHealth / maxHealth;
 	}
 }
