@@ -212,19 +212,11 @@ public class EnemyIdleBehavior : MonoBehaviour {
 		// Stopped immediately so that it can be interrupted by the player and get up fast
 		moveSpeed = 0.0f;
 		swimSpeed = Speed.still;
-
-		if(!myRigidbody.isKinematic){
-		}
-		
 	}
 	
 	private void SetMoveSpeed(float newVal)
 	{
 		moveSpeed = newVal;
-
-		if(!myRigidbody.isKinematic){
-		}
-
 	}
 	void Update()
 	{
